@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace NoWin
 {
@@ -33,8 +35,9 @@ namespace NoWin
             // quoted argument.
             if(args.Length > 0)
             {
-                // pass each argument on in double quotes: "arg1" "arg2" "arg3"
-                startInfo.Arguments = "\"" + string.Join("\" \"", args) + "\"";
+                // pass each argument on in double quotes: "arg1" "arg2" "arg3", with each quote escaped
+                // and the backslashes before a quote or the closing quote doubled.
+                startInfo.Arguments = "\"" + string.Join("\" \"", args.Select(a => Regex.Replace(Regex.Replace(a, @"(\\*)""", @"$1$1\"""), @"(\\+)$", "$1$1"))) + "\"";
             }
 
             var process = new Process() { StartInfo = startInfo };

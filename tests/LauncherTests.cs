@@ -28,7 +28,7 @@ namespace NoWin.Tests
         [Fact]
         public void PassesArgumentsOnAndEndsWithTheTargetsExitCode()
         {
-            Assert.Equal(("3\n[one]\n[a b]\n[]\n", 7), Launch("one", "a b", ""));
+            Assert.Equal(("5\n[one]\n[a b]\n[]\n[say \"hi\\\"]\n[dir\\]\n", 7), Launch("one", "a b", "", "say \"hi\\\"", "dir\\"));
         }
 
         [Fact]
